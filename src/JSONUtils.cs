@@ -1,0 +1,5 @@
+using Boomlagoon.JSON;
+
+public class JSONUtils
+{
+}
