@@ -110,9 +110,9 @@ public static class SceneBuilder
 		return button;
 	}
 
-	static Animator Clip(Animator animator, string condition, string eventName, int direction = -1)
+	static Animator Clip(Animator animator, string condition, string eventName, int direction = -1, float length = Animator.CLIP_LENGTH)
 	{
-		animator.AddClip(condition, direction < 0 ? null : "direction", direction, eventName);
+		animator.AddClip(condition, direction < 0 ? null : "direction", direction, eventName, length);
 		return animator;
 	}
 
@@ -296,7 +296,8 @@ public static class SceneBuilder
 		GameObject panel = Panel("GameCorrectPanel");
 		panel.AddComponent<Text>().text = "BENAR!";
 		panel.AddComponent<GameCorrectController>().correctHintBar = Label("correctHintBar", panel, "+1 PETUNJUK", 0f, -1000f);
-		Clip(Clip(panel.AddComponent<Animator>(), "isShowing", "ShowSceneFinished"), "isShowingHints", "ShowSceneFinished");
+		// Long enough for the progress bar's three flashes to end before the next question lights it.
+		Clip(Clip(panel.AddComponent<Animator>(), "isShowing", "ShowSceneFinished", -1, 1.5f), "isShowingHints", "ShowSceneFinished", -1, 1.5f);
 		return panel;
 	}
 

@@ -628,7 +628,8 @@ namespace UnityEngine
 
 	/// <summary>
 	/// Plays the clips the scene gives it: while no clip plays, the first one whose condition holds
-	/// plays for half a second, then its event is sent to the object.
+	/// plays for its length (half a second unless the scene says), then its event is sent to the
+	/// object.
 	/// </summary>
 	public sealed class Animator : Behaviour
 	{
@@ -638,6 +639,7 @@ namespace UnityEngine
 		{
 			public string boolName, intName, eventName;
 			public int intValue;
+			public float length;
 		}
 
 		List<Clip> clips = new List<Clip>();
@@ -650,9 +652,9 @@ namespace UnityEngine
 		/// A clip plays when the bool parameter is true and, if intName is given, the int parameter
 		/// has intValue.
 		/// </summary>
-		public void AddClip(string boolName, string intName, int intValue, string eventName)
+		public void AddClip(string boolName, string intName, int intValue, string eventName, float length = CLIP_LENGTH)
 		{
-			clips.Add(new Clip { boolName = boolName, intName = intName, intValue = intValue, eventName = eventName });
+			clips.Add(new Clip { boolName = boolName, intName = intName, intValue = intValue, eventName = eventName, length = length });
 		}
 
 		public void SetBool(string name, bool value)
@@ -692,7 +694,7 @@ namespace UnityEngine
 			if (playing != null)
 			{
 				playedTime += Time.deltaTime;
-				if (playedTime < CLIP_LENGTH - 0.001f)
+				if (playedTime < playing.length - 0.001f)
 				{
 					return;
 				}

@@ -1,0 +1,158 @@
+using System;
+using System.IO;
+using System.Linq;
+using UnityEngine;
+using UnityEngine.Purchasing;
+using UnityEngine.UI;
+using Xunit;
+
+/// <summary>
+/// One test a job, each played through the example's commands.
+/// </summary>
+public class JobTests
+{
+	[Fact]
+	public void StartFadesTheSplashThenShowsTopBarPacksAndMusic()
+	{
+		Engine.Reset();
+		CloudSaveScript.isSetup = false;
+		SceneBuilder.Build();
+		for (int i = 0; i < 15; i++)
+		{
+			Engine.Frame();
+		}
+		float alpha = SceneManager.instance.GetControllerGameObject(ControllerIDs.ID.SPLASH).GetComponent<SplashController>().titleImage.GetComponent<Image>().color.a;
+		Assert.InRange(alpha, 0.3f, 0.7f);
+
+		Player player = new Player();
+		Assert.DoesNotContain("titleImage", player.screen);
+		Assert.Equal(9, player.Count("chapterButton"));
+		Assert.Equal(0.92f, SceneManager.instance.GetControllerGameObject(ControllerIDs.ID.TOP_BAR).GetComponent<RectTransform>().anchorMin.y, 3);
+		Assert.Equal("music", AudioManager.instance.musicManager.GetComponent<AudioSource>().played.Single().name);
+	}
+
+	[Fact]
+	public void PackListShowsProgressAndLockedNote()
+	{
+		Player player = new Player();
+		player.CloseTutorial();
+		Assert.Contains("chapterTitle \"PAKET - 01\"\n  progressFill (image)\n  progressText \"0%\"", player.screen);
+		player.Tap("chapterButton", 1);
+		Assert.Equal("Selesaikan 5 tema lagi untuk membuka paket ini", player.Text("lockedText"));
+		player.Tap("lockedPanel");
+		Assert.Equal(0, player.Count("lockedText"));
+		player.Tap("chapterButton", 1);
+		player.Do("back");
+		Assert.Equal(0, player.Count("lockedText"));
+	}
+
+	[Fact]
+	public void ThemeListShowsThemesAndOpensTheGame()
+	{
+		Player player = new Player();
+		player.CloseTutorial();
+		player.Tap("chapterButton", 0);
+		Assert.Equal(10, player.Count("themeButton"));
+		Assert.Contains("themeTitle \"" + XmlController.GetThemeTitle(9) + "\"\n  progressFill (image)\n  progressText \"0/5\"", player.screen);
+		player.Tap("themeButton", 2);
+		Assert.Equal(XmlController.RetrieveDescription(2) + " | 0/5", player.Text("gameThemeText"));
+		Assert.Contains(XmlController.RetrieveQuestions(2), q => q.answer.Replace("*", "").OrderBy(c => c).SequenceEqual(player.Tiles.OrderBy(c => c)));
+	}
+
+	[Fact]
+	public void PlayingSavesSolvedAnswersAndFinishesTheTheme()
+	{
+		Player player = new Player();
+		player.CloseTutorial();
+		player.OpenTheme(0, 0);
+		player.Solve(0);
+		Assert.Equal(XmlController.RetrieveDescription(0) + " | 1/5", player.Text("gameThemeText"));
+		Assert.Contains("progressBar1 (image)\nprogressBar2 (image 25%)", player.screen);
+		Assert.Equal(1, Player.SavedGame.GetObject("solvedQuestions").GetArray("0").Length);
+		Assert.Equal("solved", AudioManager.instance.soundManager.GetComponent<AudioSource>().played.Single().name);
+		for (int i = 0; i < 4; i++)
+		{
+			player.Solve(0);
+		}
+		Assert.Equal(11, player.Hints);
+		Assert.Contains("progressText \"5/5\"", player.screen);
+		Assert.Equal(1, Player.Services.scores["LEADERBOARD_TOP_THEMES_ID"]);
+		Assert.Equal(5, Player.Services.scores["LEADERBOARD_TOP_WORDS_ID"]);
+	}
+
+	[Fact]
+	public void ShuffleReportsFromTheFifthAndSkipBreaksTheCombo()
+	{
+		Player player = new Player();
+		player.CloseTutorial();
+		player.OpenTheme(0, 0);
+		string letters = string.Concat(player.Tiles.OrderBy(c => c));
+		for (int i = 0; i < 4; i++)
+		{
+			player.Tap("shuffleButton");
+		}
+		Assert.DoesNotContain("ACHIEVEMENT_LETTERS_SHUFFLE_ID", Player.Services.achievements);
+		player.Tap("shuffleButton");
+		Assert.Contains("ACHIEVEMENT_LETTERS_SHUFFLE_ID", Player.Services.achievements);
+		Assert.Equal(letters, string.Concat(player.Tiles.OrderBy(c => c)));
+
+		GameServicesManager services = SceneManager.instance.servicesManager.GetComponent<GameServicesManager>();
+		player.Solve(0);
+		Assert.Equal(1, services.combo);
+		player.Tap("skipButton");
+		Assert.Equal(0, services.combo);
+		Assert.Contains("slot 0", player.screen);
+	}
+
+	[Fact]
+	public void WordListShowsSolvedAnswersAndGoesBack()
+	{
+		Player player = new Player(Player.Save(solved: Player.Solved(new[] { 0 }, 0, 1, 2, 3, 4)));
+		player.OpenTheme(0, 1);
+		string answer = player.Solve(1);
+		player.Tap("wordsListButton");
+		Assert.Contains("wordIdText \"01\"\nwordAnswerText \"" + answer + "\"", player.screen);
+		Assert.Equal(4, player.Count("? ? ? ? ?"));
+		player.Do("back");
+		Assert.Contains("slot 0", player.screen);
+
+		player.Do("back");
+		player.Tap("themeButton", 0);
+		Assert.Equal(5, player.Count("wordAnswerText") - player.Count("? ? ? ? ?"));
+		player.Do("back");
+		Assert.Equal(10, player.Count("themeButton"));
+	}
+
+	[Fact]
+	public void HintsRevealLettersRunOutAndComeFromVideos()
+	{
+		Player player = new Player(Player.Save(hints: 1));
+		player.CloseTutorial();
+		player.OpenTheme(0, 0);
+		player.Tap("hintsButton");
+		player.Tap("useHintButton");
+		Assert.Equal(0, player.Hints);
+		string shown = player.screen.Split('\n').Single(line => line.StartsWith("hintsText \"Petunjuk : "));
+		Assert.Single(shown.Substring("hintsText \"Petunjuk : ".Length), char.IsLetter);
+		Assert.Contains("_", shown);
+
+		player.Tap("hintsButton");
+		Assert.Equal("Petunjuk habis", player.Text("outOfHintsText"));
+		Assert.Equal(0, player.Count("useHintButton"));
+		player.Tap("watchVideoButton");
+		Assert.Equal(1, player.Hints);
+		Assert.Equal("+1", player.Text("itemsObtainedText"));
+		Assert.Equal(1, player.Count("useHintButton"));
+		player.Tap("buyButton");
+		Assert.Equal(1, player.Count("buy30Button"));
+
+		XmlController.LoadXml();
+		string allShown = "\"1\":{" + string.Join(",", XmlController.RetrieveQuestions(1).Select(q => "\"" + q.id + "\":["
+			+ string.Join(",", Enumerable.Range(0, q.answer.Replace("*", "").Length).Select(i => "\"" + i + "\"")) + "]")) + "}";
+		player = new Player(Player.Save(hintsUsed: allShown, solved: Player.Solved(new[] { 0 }, 0)));
+		player.OpenTheme(0, 1);
+		player.Tap("hintsButton");
+		Assert.Equal("Petunjuk telah ditampilkan semuanya", player.Text("outOfHintsText"));
+		Assert.Equal(0, player.Count("useHintButton"));
+	}
+}
