@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Linq;
+using GooglePlayGames;
 using UnityEngine;
 using UnityEngine.Purchasing;
 using UnityEngine.UI;
@@ -154,5 +155,190 @@ public class JobTests
 		player.Tap("hintsButton");
 		Assert.Equal("Petunjuk telah ditampilkan semuanya", player.Text("outOfHintsText"));
 		Assert.Equal(0, player.Count("useHintButton"));
+	}
+
+	[Fact]
+	public void StoreShowsThreePacksAndAnswersUnpaid()
+	{
+		Player player = new Player();
+		player.CloseTutorial();
+		player.OpenTheme(0, 0);
+		player.Tap("hintsButton");
+		player.Tap("buyButton");
+		Assert.Contains("buy30Button \"30 PETUNJUK\"\n  cost \"\"\n[", player.screen);
+		Assert.Equal(1, player.Count("buy300Button"));
+		player.Tap("buy300Button");
+		Assert.Equal(10, player.Hints);
+		player.Tap("closeButton");
+		Assert.Equal(1, player.Count("useHintButton"));
+	}
+
+	[Fact]
+	public void SettingsToggleSoundAndMusicShowCreditsAndSignInFirst()
+	{
+		Player player = new Player();
+		player.CloseTutorial();
+		player.Tap("settingsButton");
+		Assert.Equal("SUARA ON", player.Text("soundText"));
+		player.Tap("soundButton");
+		player.Tap("musicButton");
+		Assert.Contains("soundIcon (image soundOff)\n  soundText \"SUARA OFF\"", player.screen);
+		Assert.Contains("musicIcon (image musicOff)\n  musicText \"MUSIK OFF\"", player.screen);
+		Assert.Equal(0f, AudioManager.instance.soundManager.GetComponent<AudioSource>().volume);
+		Assert.Equal(0f, AudioManager.instance.musicManager.GetComponent<AudioSource>().volume);
+		Assert.False(Player.SavedGame.GetBoolean("soundOn"));
+
+		player.Tap("creditsButton");
+		Assert.Equal(1, player.Count("creditsText"));
+		Assert.Equal(0, player.Count("soundButton"));
+		player.Tap("creditsBackButton");
+		Assert.Equal(1, player.Count("soundButton"));
+
+		StringWriter log = new StringWriter();
+		TextWriter standardError = Console.Error;
+		Console.SetError(log);
+		try
+		{
+			player.Tap("leaderboardsButton");
+			PlayGamesPlatform.refuseSignIn = true;
+			player.Restart();
+			player.CloseTutorial();
+			player.Tap("settingsButton");
+			player.Tap("achievementsButton");
+		}
+		finally
+		{
+			Console.SetError(standardError);
+		}
+		Assert.Contains("Authenticated\n", log.ToString().Replace("\r", string.Empty));
+		Assert.Contains("Not Authenticated", log.ToString());
+
+		player.Tap("removeAdsButton");
+		Assert.Equal(1, player.Count("removeAdsButton"));
+		Assert.Equal(0, player.Count("restorePurchasesButton"));
+	}
+
+	[Fact]
+	public void DailyRewardTicksTodayAndAddsItsHints()
+	{
+		Player player = new Player();
+		player.CloseTutorial();
+		Assert.Equal(1, player.Count("rewardWarningImage"));
+		player.Tap("rewardButton");
+		Assert.Equal("Hadiah", player.Text("titleText"));
+		Assert.Equal(11, player.Hints);
+		Assert.Equal("+1", player.Text("itemsObtainedText"));
+		Assert.Contains("dailyImage (image day1)\n  dailyBar (image)\n  dailyHintText \"1\"\n  dailyTick (image)\ndailyImage (image day2)", player.screen);
+		Assert.Equal(5, player.Count("dailyBlackScreen") + 1);
+
+		player = new Player(Player.Save(rewardCount: 4));
+		player.CloseTutorial();
+		player.Tap("rewardButton");
+		Assert.Equal(18, player.Hints);
+		Assert.Contains("ACHIEVEMENT_REWARDS_CLAIMED_ID", Player.Services.achievements);
+	}
+
+	[Fact]
+	public void TutorialTurnsPagesThenClosesAndComesBackFromHelp()
+	{
+		Player player = new Player();
+		Assert.Contains("(currentState 1)", player.screen);
+		player.Tap("MainTutorialPanel");
+		Assert.Contains("(currentState 2)", player.screen);
+		player.Tap("MainTutorialPanel");
+		Assert.Contains("(currentState 3)", player.screen);
+		player.Tap("MainTutorialPanel");
+		Assert.Equal(0, player.Count("MainTutorialPanel"));
+		player.Tap("helpButton");
+		Assert.Contains("(currentState 1)", player.screen);
+		Assert.Equal("Cara Bermain", player.Text("titleText"));
+
+		player = new Player(Player.Save(solved: Player.Solved(new[] { 0 }, 0)));
+		Assert.Equal(0, player.Count("MainTutorialPanel"));
+	}
+
+	[Fact]
+	public void BackKeyClosesTheTopOverlayAndQuitsAtThePackList()
+	{
+		Player player = new Player();
+		player.Do("back");
+		Assert.Equal(0, player.Count("MainTutorialPanel"));
+		player.Tap("chapterButton", 0);
+		player.Do("back");
+		Assert.Equal(9, player.Count("chapterButton"));
+		Assert.False(player.Quit);
+		player.Do("back");
+		Assert.True(player.Quit);
+	}
+
+	[Fact]
+	public void ProgressAndSettingsComeBackOnTheNextStart()
+	{
+		Player player = new Player();
+		player.CloseTutorial();
+		player.Tap("rewardButton");
+		player.Do("back");
+		player.OpenTheme(0, 0);
+		player.Solve(0);
+		player.Tap("hintsButton");
+		player.Tap("useHintButton");
+		player.Tap("settingsButton");
+		player.Tap("soundButton");
+		PlayGamesPlatform.cloudSaves.Clear();
+
+		player.Restart();
+		Assert.Equal(0, player.Count("MainTutorialPanel"));
+		Assert.Equal(10, player.Hints);
+		Assert.Equal(0, player.Count("rewardWarningImage"));
+		Assert.Equal(1, CloudVariables.rewardCount);
+		Assert.Equal(1, CloudVariables.GetTotalHintsUsed());
+		Assert.False(CloudVariables.soundOn);
+		Assert.Equal(0f, AudioManager.instance.soundManager.GetComponent<AudioSource>().volume);
+		player.Tap("chapterButton", 0);
+		Assert.Contains("progressText \"1/5\"", player.screen);
+	}
+
+	[Fact]
+	public void ThemesHintsAndComboReportTheirAchievements()
+	{
+		Player player = new Player(Player.Save(solved: Player.Solved(Enumerable.Range(0, 9), 0, 1, 2, 3, 4) + "," + Player.Solved(new[] { 9 }, 0, 1, 2, 3),
+			hintsUsed: "\"20\":{\"0\":[\"0\",\"1\",\"2\",\"3\"]}"));
+		player.OpenTheme(0, 9);
+		player.Solve(9);
+		Assert.Contains("ACHIEVEMENT_THEMES_10_ID", Player.Services.achievements);
+		Assert.DoesNotContain("ACHIEVEMENT_THEMES_30_ID", Player.Services.achievements);
+		Assert.Equal(10, Player.Services.scores["LEADERBOARD_TOP_THEMES_ID"]);
+		Assert.Equal(50, Player.Services.scores["LEADERBOARD_TOP_WORDS_ID"]);
+
+		player.Do("back");
+		player.OpenTheme(1, 0);
+		player.Tap("hintsButton");
+		player.Tap("useHintButton");
+		Assert.Contains("ACHIEVEMENT_HINTS_5_ID", Player.Services.achievements);
+		for (int i = 0; i < 9; i++)
+		{
+			Assert.DoesNotContain("ACHIEVEMENT_COMBO_10_ID", Player.Services.achievements);
+			player.Solve(i < 5 ? 10 : 11);
+			if (i == 4)
+			{
+				player.Tap("themeButton", 1);
+			}
+		}
+		Assert.Contains("ACHIEVEMENT_COMBO_10_ID", Player.Services.achievements);
+	}
+
+	[Fact]
+	public void TopBarShowsButtonsOrTitleHintsAndRewardBadge()
+	{
+		Player player = new Player(Player.Save(hints: 7, daysSinceReward: 0, solved: Player.Solved(new[] { 0 }, 0)));
+		Assert.Contains("backButton \"<\"\n[10] settingsButton \"PENGATURAN\"\n[11] helpButton \"BANTUAN\"\n[12] rewardButton \"HADIAH\"\nhintsText \"7\"", player.screen);
+		player.Tap("settingsButton");
+		Assert.Equal("Pengaturan", player.Text("titleText"));
+		Assert.Equal(0, player.Count("helpButton"));
+		player.Do("back");
+		Assert.Equal(0, player.Count("titleText"));
+
+		player = new Player(Player.Save(solved: Player.Solved(new[] { 0 }, 0)));
+		Assert.Contains("rewardButton \"HADIAH\"\nrewardWarningImage (image)", player.screen);
 	}
 }
