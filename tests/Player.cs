@@ -22,11 +22,16 @@ public class Player
 	public string screen;
 
 	/// <summary>
-	/// A first start; a given save is written into the prefs file before it.
+	/// A first start; a given save is written into the prefs file, and one for the cloud into the
+	/// saved games, before it.
 	/// </summary>
-	public Player(string save = null, bool firstTime = false)
+	public Player(string save = null, bool firstTime = false, string cloud = null)
 	{
 		PlayGamesPlatform.cloudSaves.Clear();
+		if (cloud != null)
+		{
+			PlayGamesPlatform.cloudSaves[CloudVariables.SAVE_NAME] = System.Text.Encoding.ASCII.GetBytes(cloud);
+		}
 		PlayGamesPlatform.refuseSignIn = false;
 		UnityPurchasing.storePays = false;
 		if (save != null)
