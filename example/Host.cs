@@ -98,11 +98,11 @@ public class Host
 	string Drag(int from, int to)
 	{
 		GameObject tile = tiles.FirstOrDefault(t => t.GetComponent<LetterDraggableBox>().currentPosition == from);
-		if (tile == null || to < 0 || to >= tiles.Count)
+		GameLettersController letters = tile == null ? null : tile.GetComponent<LetterDraggableBox>().gameLettersPanel.GetComponent<GameLettersController>();
+		if (letters == null || to < 0 || to >= letters.letterPlaceholdersList.Count)
 		{
 			return "no such slot";
 		}
-		GameLettersController letters = tile.GetComponent<LetterDraggableBox>().gameLettersPanel.GetComponent<GameLettersController>();
 		PointerEventData pointer = new PointerEventData { position = letters.letterPlaceholdersList[to].GetComponent<RectTransform>().anchoredPosition };
 		return Raise(() =>
 		{

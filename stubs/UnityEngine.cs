@@ -7,7 +7,6 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Reflection;
-using System.Runtime.CompilerServices;
 using System.Text.Json;
 
 namespace UnityEngine
@@ -21,8 +20,6 @@ namespace UnityEngine
 		internal static List<Coroutine> coroutines = new List<Coroutine>();
 		internal static List<GameObject> destroyed = new List<GameObject>();
 		internal static int frameCount;
-
-		public static IEnumerable<GameObject> Roots { get { return roots.ToList(); } }
 
 		/// <summary>
 		/// Clears the whole world: objects, time, input and prefs.
@@ -74,13 +71,9 @@ namespace UnityEngine
 			}
 			coroutines.RemoveAll(r => r.done);
 
-			foreach (GameObject obj in AllObjects())
+			foreach (Animator animator in ActiveAnimators())
 			{
-				Animator animator = obj.GetComponent<Animator>();
-				if (animator != null && obj.activeInHierarchy)
-				{
-					animator.Tick();
-				}
+				animator.Tick();
 			}
 
 			foreach (GameObject obj in destroyed.ToList())
@@ -100,20 +93,17 @@ namespace UnityEngine
 		{
 			get
 			{
-				if (coroutines.Count > 0)
-				{
-					return true;
-				}
-				foreach (GameObject obj in AllObjects())
-				{
-					Animator animator = obj.GetComponent<Animator>();
-					if (animator != null && obj.activeInHierarchy && animator.IsPlayingOrDue())
-					{
-						return true;
-					}
-				}
-				return false;
+				return coroutines.Count > 0 || ActiveAnimators().Any(animator => animator.IsPlayingOrDue());
 			}
+		}
+
+		/// <summary>
+		/// Animators of objects active in the hierarchy, each judged when it is reached, since a
+		/// clip's event may switch objects off.
+		/// </summary>
+		static IEnumerable<Animator> ActiveAnimators()
+		{
+			return AllObjects().Where(obj => obj.activeInHierarchy).Select(obj => obj.GetComponent<Animator>()).Where(animator => animator != null);
 		}
 
 		internal static List<GameObject> AllObjects()
@@ -208,7 +198,10 @@ namespace UnityEngine
 			{
 				copy.transform.SetParent(parent, false);
 			}
-			copy.Wake();
+			else
+			{
+				copy.Wake();
+			}
 			return (T)map[original];
 		}
 
@@ -540,11 +533,7 @@ namespace UnityEngine
 		}
 	}
 
-	public class YieldInstruction
-	{
-	}
-
-	public sealed class WaitForSeconds : YieldInstruction
+	public sealed class WaitForSeconds
 	{
 		internal float seconds;
 
@@ -662,7 +651,7 @@ namespace UnityEngine
 			bools[name] = value;
 		}
 
-		public bool GetBool(string name)
+		bool GetBool(string name)
 		{
 			return bools.ContainsKey(name) && bools[name];
 		}
@@ -725,16 +714,9 @@ namespace UnityEngine
 
 		public float magnitude { get { return (float)Math.Sqrt(x * x + y * y); } }
 
-		public static Vector2 operator +(Vector2 a, Vector2 b) { return new Vector2(a.x + b.x, a.y + b.y); }
 		public static Vector2 operator -(Vector2 a, Vector2 b) { return new Vector2(a.x - b.x, a.y - b.y); }
-		public static Vector2 operator *(Vector2 a, float d) { return new Vector2(a.x * d, a.y * d); }
 		public static implicit operator Vector3(Vector2 v) { return new Vector3(v.x, v.y, 0f); }
 		public static implicit operator Vector2(Vector3 v) { return new Vector2(v.x, v.y); }
-
-		public override string ToString()
-		{
-			return "(" + x + ", " + y + ")";
-		}
 	}
 
 	public struct Vector3
@@ -750,12 +732,6 @@ namespace UnityEngine
 
 		public static Vector3 zero { get { return new Vector3(0f, 0f, 0f); } }
 		public static Vector3 one { get { return new Vector3(1f, 1f, 1f); } }
-
-		public float magnitude { get { return (float)Math.Sqrt(x * x + y * y + z * z); } }
-
-		public static Vector3 operator +(Vector3 a, Vector3 b) { return new Vector3(a.x + b.x, a.y + b.y, a.z + b.z); }
-		public static Vector3 operator -(Vector3 a, Vector3 b) { return new Vector3(a.x - b.x, a.y - b.y, a.z - b.z); }
-		public static Vector3 operator *(Vector3 a, float d) { return new Vector3(a.x * d, a.y * d, a.z * d); }
 	}
 
 	public struct Rect
@@ -1000,12 +976,10 @@ namespace UnityEngine
 	{
 		public AudioClip clip;
 		public float volume = 1f;
-		[NonSerialized] public bool isPlaying;
 		[NonSerialized] public List<AudioClip> played = new List<AudioClip>();
 
 		public void Play()
 		{
-			isPlaying = true;
 			played.Add(clip);
 		}
 
