@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
 using System.Text;
+using GooglePlayGames;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
@@ -20,12 +21,17 @@ public class Host
 	readonly List<GameObject> tiles = new List<GameObject>();
 
 	/// <summary>
-	/// A fresh world with the prefs kept in prefsFile; runs until the screen is still.
+	/// A fresh world with the prefs kept in prefsFile, and the saved games in savesFile if one is
+	/// named; runs until the screen is still.
 	/// </summary>
-	public static Host Start(string prefsFile)
+	public static Host Start(string prefsFile, string savesFile = null)
 	{
 		Engine.Reset();
 		PlayerPrefs.UseFile(prefsFile);
+		if (savesFile != null)
+		{
+			PlayGamesPlatform.UseFile(savesFile);
+		}
 		SceneBuilder.Build();
 		Host host = new Host();
 		host.Settle();

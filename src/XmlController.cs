@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using System.Linq;
 using System.Xml.Linq;
 using UnityEngine;
 
@@ -25,7 +24,11 @@ public static class XmlController
 		}
 
 		TextAsset xmlAsset = Resources.Load<TextAsset>("Themes");
-		themes = XDocument.Parse(xmlAsset.text).Root.Elements("chapter").SelectMany(chapter => chapter.Elements("theme")).ToList();
+		themes = new List<XElement>();
+		foreach (XElement chapter in XDocument.Parse(xmlAsset.text).Root.Elements("chapter"))
+		{
+			themes.AddRange(chapter.Elements("theme"));
+		}
 	}
 
 	public static string GetThemeTitle(int theme)
@@ -40,7 +43,7 @@ public static class XmlController
 
 	public static int CountTotalQuestions(int theme)
 	{
-		return themes[theme].Elements("answer").Count();
+		return RetrieveQuestions(theme).Count;
 	}
 
 	/// <summary>
@@ -67,7 +70,18 @@ public static class XmlController
 
 		for (int theme = chapter * THEMES_PER_CHAPTER; theme < (chapter + 1) * THEMES_PER_CHAPTER; theme++)
 		{
-			if (CloudVariables.solvedQuestions.ContainsKey(theme) && RetrieveQuestions(theme).All(question => CloudVariables.solvedQuestions[theme].Contains(question.id)))
+			if (!CloudVariables.solvedQuestions.ContainsKey(theme))
+			{
+				continue;
+			}
+
+			bool solved = true;
+			foreach (Question question in RetrieveQuestions(theme))
+			{
+				solved = solved && CloudVariables.solvedQuestions[theme].Contains(question.id);
+			}
+
+			if (solved)
 			{
 				solvedThemes++;
 			}

@@ -1,7 +1,11 @@
 // Stand-in for the Google Play Games plugin (GooglePlayGames and its BasicApi namespaces):
-// sign-in, scores, achievements and saved games, all kept in memory. Callbacks are called at once.
+// sign-in, scores, achievements and saved games, kept in memory; the saved games also in a file when
+// the host names one. Callbacks are called at once.
 using System;
 using System.Collections.Generic;
+using System.IO;
+using System.Text;
+using System.Text.Json;
 using GooglePlayGames.BasicApi;
 using GooglePlayGames.BasicApi.SavedGame;
 using UnityEngine;
@@ -18,6 +22,7 @@ namespace GooglePlayGames
 
 		// The service's saved games by name; they outlive an instance, and a test can fill them first.
 		public static Dictionary<string, byte[]> cloudSaves = new Dictionary<string, byte[]>();
+		private static string savesFile;
 
 		private static PlayGamesPlatform instance;
 
@@ -31,6 +36,37 @@ namespace GooglePlayGames
 		private PlayGamesPlatform()
 		{
 			savedGame = new SavedGameClient(user);
+		}
+
+		/// <summary>
+		/// Reads the saved games from the file, and writes them to it on each commit, as
+		/// PlayerPrefs.UseFile does; each save is kept as text, byte for byte.
+		/// </summary>
+		public static void UseFile(string file)
+		{
+			savesFile = file;
+			cloudSaves = new Dictionary<string, byte[]>();
+			if (File.Exists(file))
+			{
+				foreach (KeyValuePair<string, string> save in JsonSerializer.Deserialize<Dictionary<string, string>>(File.ReadAllText(file)))
+				{
+					cloudSaves[save.Key] = Encoding.Latin1.GetBytes(save.Value);
+				}
+			}
+		}
+
+		internal static void Commit(string name, byte[] data)
+		{
+			cloudSaves[name] = (byte[])data.Clone();
+			if (savesFile != null)
+			{
+				Dictionary<string, string> saves = new Dictionary<string, string>();
+				foreach (KeyValuePair<string, byte[]> save in cloudSaves)
+				{
+					saves[save.Key] = Encoding.Latin1.GetString(save.Value);
+				}
+				File.WriteAllText(savesFile, JsonSerializer.Serialize(saves));
+			}
 		}
 
 		public static void InitializeInstance(PlayGamesClientConfiguration configuration)
@@ -120,8 +156,7 @@ namespace GooglePlayGames.BasicApi
 {
 	public enum DataSource
 	{
-		ReadCacheOrNetwork,
-		ReadNetworkOnly
+		ReadCacheOrNetwork
 	}
 
 	public class PlayGamesClientConfiguration
@@ -154,18 +189,13 @@ namespace GooglePlayGames.BasicApi.SavedGame
 {
 	public enum ConflictResolutionStrategy
 	{
-		UseLongestPlaytime,
-		UseOriginal,
-		UseUnmerged
+		UseLongestPlaytime
 	}
 
 	public enum SavedGameRequestStatus
 	{
 		Success,
-		TimeoutError,
-		AuthenticationError,
-		BadInputError,
-		InternalError
+		AuthenticationError
 	}
 
 	public interface ISavedGameMetadata
@@ -184,7 +214,7 @@ namespace GooglePlayGames.BasicApi.SavedGame
 		}
 	}
 
-	// Reads and writes PlayGamesPlatform.cloudSaves for a signed-in player.
+	// Reads and writes PlayGamesPlatform's saved games for a signed-in player.
 	public class SavedGameClient
 	{
 		private readonly ILocalUser user;
@@ -228,7 +258,7 @@ namespace GooglePlayGames.BasicApi.SavedGame
 				callback(SavedGameRequestStatus.AuthenticationError, null);
 				return;
 			}
-			PlayGamesPlatform.cloudSaves[metadata.Filename] = (byte[])data.Clone();
+			PlayGamesPlatform.Commit(metadata.Filename, data);
 			callback(SavedGameRequestStatus.Success, metadata);
 		}
 

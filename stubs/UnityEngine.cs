@@ -275,10 +275,6 @@ namespace UnityEngine
 		internal bool destroyed;
 		bool active = true;
 
-		public GameObject() : this("New Game Object")
-		{
-		}
-
 		public GameObject(string name)
 		{
 			this.name = name;
@@ -467,7 +463,6 @@ namespace UnityEngine
 
 	public class Behaviour : Component
 	{
-		public bool enabled = true;
 	}
 
 	public class MonoBehaviour : Behaviour
@@ -481,7 +476,7 @@ namespace UnityEngine
 
 		internal bool IsLive()
 		{
-			return enabled && awoken && IsAlive();
+			return awoken && IsAlive();
 		}
 
 		public Coroutine StartCoroutine(IEnumerator routine)
@@ -551,8 +546,6 @@ namespace UnityEngine
 		public Vector3 position { get { return localPosition; } set { localPosition = value; } }
 
 		public Transform parent { get { return gameObject.parentObject == null ? null : gameObject.parentObject.transform; } }
-
-		public int childCount { get { return gameObject.children.Count; } }
 
 		public Transform GetChild(int index)
 		{

@@ -165,8 +165,10 @@ public class JobTests
 		player.OpenTheme(0, 0);
 		player.Tap("hintsButton");
 		player.Tap("buyButton");
-		Assert.Contains("buy30Button \"30 PETUNJUK\"\n  cost \"\"\n[", player.screen);
-		Assert.Equal(1, player.Count("buy300Button"));
+		foreach (string pack in new[] { "30", "100", "300" })
+		{
+			Assert.Equal(1, player.Count("buy" + pack + "Button \"" + pack + " PETUNJUK\""));
+		}
 		player.Tap("buy300Button");
 		Assert.Equal(10, player.Hints);
 		player.Tap("closeButton");
@@ -210,8 +212,9 @@ public class JobTests
 		{
 			Console.SetError(standardError);
 		}
-		Assert.Contains("Authenticated\n", log.ToString().Replace("\r", string.Empty));
-		Assert.Contains("Not Authenticated", log.ToString());
+		string[] lines = log.ToString().Split('\r', '\n');
+		Assert.Contains("Authenticated", lines);
+		Assert.Contains("Not Authenticated", lines);
 
 		player.Tap("removeAdsButton");
 		Assert.Equal(1, player.Count("removeAdsButton"));
@@ -280,19 +283,39 @@ public class JobTests
 		player.Do("back");
 		player.OpenTheme(0, 0);
 		player.Solve(0);
-		player.Tap("hintsButton");
-		player.Tap("useHintButton");
+		for (int i = 0; i < 2; i++)
+		{
+			player.Tap("hintsButton");
+			player.Tap("useHintButton");
+		}
+		int hints = player.Hints;
+		Assert.NotEqual(10, hints);
+		UnityPurchasing.storePays = true;
 		player.Tap("settingsButton");
 		player.Tap("soundButton");
-		PlayGamesPlatform.cloudSaves.Clear();
+		player.Tap("musicButton");
+		player.Tap("removeAdsButton");
 
+		// The same player on a new install: it all comes back from the saved games.
+		player.Restart(newInstall: true);
+		AssertProgressBack(player, hints);
+
+		// The saved games out of reach: it all comes back from the prefs.
+		PlayGamesPlatform.cloudSaves.Clear();
 		player.Restart();
+		AssertProgressBack(player, hints);
+	}
+
+	static void AssertProgressBack(Player player, int hints)
+	{
 		Assert.Equal(0, player.Count("MainTutorialPanel"));
-		Assert.Equal(10, player.Hints);
+		Assert.Equal(hints, player.Hints);
 		Assert.Equal(0, player.Count("rewardWarningImage"));
 		Assert.Equal(1, CloudVariables.rewardCount);
-		Assert.Equal(1, CloudVariables.GetTotalHintsUsed());
+		Assert.Equal(2, CloudVariables.GetTotalHintsUsed());
 		Assert.False(CloudVariables.soundOn);
+		Assert.False(CloudVariables.musicOn);
+		Assert.True(CloudVariables.adsRemoved);
 		Assert.Equal(0f, AudioManager.instance.soundManager.GetComponent<AudioSource>().volume);
 		player.Tap("chapterButton", 0);
 		Assert.Contains("progressText \"1/5\"", player.screen);

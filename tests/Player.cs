@@ -17,7 +17,7 @@ using Xunit;
 /// </summary>
 public class Player
 {
-	public readonly string prefsFile = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".json");
+	public string prefsFile = NewPrefsFile();
 	Host host;
 	public string screen;
 
@@ -36,20 +36,30 @@ public class Player
 		UnityPurchasing.storePays = false;
 		if (save != null)
 		{
-			File.WriteAllText(prefsFile, "{\"TebakKata\":" + System.Text.Json.JsonSerializer.Serialize(save) + ",\"IsFirstTime\":" + (firstTime ? 1 : 0) + "}");
+			File.WriteAllText(prefsFile, "{\"" + CloudVariables.SAVE_NAME + "\":" + System.Text.Json.JsonSerializer.Serialize(save) + ",\"IsFirstTime\":" + (firstTime ? 1 : 0) + "}");
 		}
 		Restart();
 	}
 
 	/// <summary>
-	/// A new start of the app: fresh statics; the prefs file and the cloud stay.
+	/// A new start of the app: fresh statics; the cloud stays, and so does the prefs file unless
+	/// this is a new install.
 	/// </summary>
-	public void Restart()
+	public void Restart(bool newInstall = false)
 	{
+		if (newInstall)
+		{
+			prefsFile = NewPrefsFile();
+		}
 		CloudSaveScript.isSetup = false;
 		CloudSaveScript.isSignedIn = false;
 		host = Host.Start(prefsFile);
 		screen = host.Screen();
+	}
+
+	static string NewPrefsFile()
+	{
+		return Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".json");
 	}
 
 	public static string Save(int hints = 10, string solved = "", string hintsUsed = "", int daysSinceReward = 1, int rewardCount = 0, bool adsRemoved = false)

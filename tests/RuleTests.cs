@@ -117,28 +117,6 @@ public class RuleTests
 	}
 
 	[Fact]
-	public void SavedGameComesBackWhole()
-	{
-		string hintsUsed = "\"2\":{\"1\":[\"0\",\"3\"]}";
-		Player player = new Player(Player.Save(hints: 5, solved: Player.Solved(new[] { 0, 12 }, 4, 2), hintsUsed: hintsUsed, daysSinceReward: 0, rewardCount: 2, adsRemoved: true));
-		player.Tap("settingsButton");
-		player.Tap("musicButton");
-		PlayGamesPlatform.cloudSaves.Clear();
-		CloudVariables.Init();
-
-		player.Restart();
-		Assert.Equal(new[] { 4, 2 }, CloudVariables.solvedQuestions[12]);
-		Assert.Equal(new[] { 0, 12 }, CloudVariables.solvedQuestions.Keys);
-		Assert.Equal(new[] { 0, 3 }, CloudVariables.GetHintsUsed(2, 1));
-		Assert.Equal(5, CloudVariables.hints);
-		Assert.Equal(DateTime.Today, CloudVariables.lastReward.Date);
-		Assert.Equal(2, CloudVariables.rewardCount);
-		Assert.True(CloudVariables.adsRemoved);
-		Assert.True(CloudVariables.soundOn);
-		Assert.False(CloudVariables.musicOn);
-	}
-
-	[Fact]
 	public void InterstitialShowsAtMostOnceAMinuteNotWithoutAdsNorOnTheBackKey()
 	{
 		Player player = new Player(Player.Save(solved: Player.Solved(new[] { 0 }, 0, 1, 2, 3)));
