@@ -99,7 +99,7 @@ public class CloudSaveScript : MonoBehaviour {
 
 		jObject.Add(CloudVariables.DATA_HINTS, CloudVariables.hints);
 
-		jObject.Add(CloudVariables.DATA_LAST_REWARD, CloudVariables.lastReward.ToString());
+		jObject.Add(CloudVariables.DATA_LAST_REWARD, CloudVariables.lastReward.ToString("o"));
 		jObject.Add(CloudVariables.DATA_REWARD_COUNT, CloudVariables.rewardCount);
 
 		jObject.Add(CloudVariables.DATA_SOUND_ON, CloudVariables.soundOn);
@@ -140,6 +140,11 @@ public class CloudSaveScript : MonoBehaviour {
 
 			if (cloudCount > localCount) {
 				PlayerPrefs.SetString(CloudVariables.SAVE_NAME, cloudData);
+			}
+			else {
+				UpdateCloudVariables (jLocal);
+				isCloudDataLoaded = true;
+				return;
 			}
 		}
 		else {

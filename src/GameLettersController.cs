@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
 using System.Text;
@@ -237,10 +238,10 @@ public class GameLettersController : Controller {
 				letterBoxesList [rand] = boxTemp;
 			}
 		}
-		// If the shuffle happens to leave the answer solved, shuffle again; an answer whose tiles
-		// all match in any order, such as one letter or one repeated letter, would recurse without
-		// end.
-		if (CheckAnswer ()) {
+		// If the shuffle happens to leave the answer solved, shuffle again, unless the answer has
+		// fewer than two different letters (no tile, one tile, one repeated letter): every order of
+		// its tiles is solved.
+		if (CheckAnswer () && simplifiedAnswerSb.ToString ().Distinct ().Count () > 1) {
 			RandomizeLetters ();
 		}
 	}

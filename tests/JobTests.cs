@@ -103,6 +103,11 @@ public class JobTests
 		player.Tap("skipButton");
 		Assert.Equal(0, services.combo);
 		Assert.Contains("slot 0", player.screen);
+
+		// Every order of one repeated letter is solved; the shuffle must still end.
+		SceneManager.instance.GetControllerGameObject(ControllerIDs.ID.GAME_LETTERS).GetComponent<GameLettersController>().SetLettersContent(0, "AA");
+		player.Tap("shuffleButton");
+		Assert.Equal("AA", player.Tiles);
 	}
 
 	[Fact]

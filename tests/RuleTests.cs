@@ -111,6 +111,9 @@ public class RuleTests
 		Assert.Equal(42, CloudVariables.hints);
 		Assert.Equal(cloud, UnityEngine.PlayerPrefs.GetString(CloudVariables.SAVE_NAME));
 
+		player = new Player(Player.Save(hints: 3, solved: Player.Solved(new[] { 0 }, 0, 1)), true, cloud);
+		Assert.Equal(3, CloudVariables.hints);
+
 		player = new Player(Player.Save(hints: 3, solved: Player.Solved(new[] { 0, 1 }, 0, 1)), false, cloud);
 		Assert.Equal(3, CloudVariables.hints);
 		Assert.Equal(3, Boomlagoon.JSON.JSONObject.Parse(Cloud).GetNumber("hints"));
